@@ -1,0 +1,7 @@
+namespace Obrimex
+{
+    public class AdData
+    {
+        public string adContent;
+    }
+}
