@@ -1,6 +1,5 @@
 using MetroFramework.Controls;
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -10,7 +9,6 @@ namespace Obrimex
 {
     public class Form1 : Form
     {
-        private IContainer components;
         private MetroLabel labelName;
         private TextBox textBoxName;
         private MetroLabel labelTopChar;
@@ -62,15 +60,6 @@ namespace Obrimex
                 TemplateXmlUtils.CreateAdXml(info);
             }
             templateControl1.refeshDisplay();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
