@@ -82,8 +82,11 @@ namespace Obrimex
 
         private void createShowList()
         {
-            // The whole list is rebuilt on load, after a delete and on refresh.
+            // The whole list is rebuilt on load, after a delete and on refresh. The old controls
+            // are disposed, so their window handles are released.
+            List<Control> oldControls = Controls.Cast<Control>().ToList();
             Controls.Clear();
+            oldControls.ForEach(control => control.Dispose());
             List<AdInfo> infos = TemplateXmlUtils.GetAdInfoList();
             if (infos.Count == 0)
             {

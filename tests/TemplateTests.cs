@@ -93,13 +93,15 @@ namespace Obrimex.Tests
             TemplateXmlUtils.CreateAdXml(Ad(1, "One", "", false, false, 1));
             TemplateXmlUtils.AddAdXml(Ad(2, "Two", "", false, false, 1));
             TemplateXmlUtils.AddAdXml(Ad(3, "Three", "", false, false, 1));
-            Assert.Equal(3, ShownPanels().Count);
+            List<MetroPanel> before = ShownPanels();
+            Assert.Equal(3, before.Count);
 
             TemplateXmlUtils.deleteAdInfo("2");
             Find<TemplateControl>("templateControl1").refeshDisplay();
 
             Assert.Equal(new long[] { 1, 3 }, TemplateXmlUtils.GetAdInfoList().Select(info => info.id));
             Assert.Equal(new[] { "One", "Three" }, ShownPanels().Select(panel => Texts(panel)[0]));
+            Assert.True(before.All(panel => panel.IsDisposed));
         }
 
         [Fact]
