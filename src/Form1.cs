@@ -51,13 +51,22 @@ namespace Obrimex
             info.isTopChar = checkBoxTopChar.Checked;
             info.isOrder = checkBoxOrder.Checked;
             info.adDatas = Program.adDataList;
-            if (File.Exists(TemplateXmlUtils.basePath))
+            try
             {
-                TemplateXmlUtils.AddAdXml(info);
+                if (File.Exists(TemplateXmlUtils.basePath))
+                {
+                    TemplateXmlUtils.AddAdXml(info);
+                }
+                else
+                {
+                    TemplateXmlUtils.CreateAdXml(info);
+                }
             }
-            else
+            catch (Exception ex)
             {
-                TemplateXmlUtils.CreateAdXml(info);
+                // The ads stay on the screen, so the user can save them again.
+                MessageBox.Show(LanguageHelper.getStr("saveFailed.Msg", typeof(Form1)) + Environment.NewLine + ex.Message,
+                    LanguageHelper.getStr("prompt.Msg", typeof(Form1)));
             }
             templateControl1.refeshDisplay();
         }

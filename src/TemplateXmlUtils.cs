@@ -35,8 +35,8 @@ namespace Obrimex
             // ドキュメントにルート要素を追加
             doc.Add(rootAdNode);
 
-            // Save errors are only written to the console; the caller cannot tell whether the file
-            // was written.
+            // Save errors are written to the console and passed on, so the caller learns that the
+            // file was not written.
             try
             {
                 if(!Directory.Exists(PATH))
@@ -49,6 +49,7 @@ namespace Obrimex
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                throw;
             }
         }
 

@@ -112,6 +112,9 @@ namespace Obrimex.Tests
             Find<TextBox>("textBoxTopChar").Text = "A";
             Find<CheckBox>("checkBoxTopChar").Checked = true;
             Find<TextBox>("textBoxAds").Lines = new[] { "tea", "", "cake" };
+            File.WriteAllText(dir, "");
+            Assert.ThrowsAny<IOException>(() => TemplateXmlUtils.CreateAdXml(Ad(1, "Lost", "", false, false, 1)));
+            File.Delete(dir);
             Find<Button>("buttonSave").PerformClick();
             Find<TextBox>("textBoxName").Text = "Second";
             Find<CheckBox>("checkBoxOrder").Checked = true;
