@@ -103,7 +103,7 @@ namespace Obrimex
             {
                 int index = 0;
                 //定义宽度
-                int with = 330;
+                int width = 330;
                 int height = 500;
 
                 int lablerHeight = 25;
@@ -111,7 +111,7 @@ namespace Obrimex
                 int startX = 0, startY = 20;
                 while (index < infos.Count)
                 {
-                    MetroPanel panel0 = null;
+                    MetroPanel panelRight = null;
                     //left
                     AdInfo info = infos.ElementAt(index);
                     MetroPanel panel = new MetroPanel();
@@ -119,33 +119,33 @@ namespace Obrimex
                     // Example: 3 entries at 25 give 125.
                     height = lablerHeight * (info.adDatas.Count + 2);
                     panel.Location = new Point(startX + 10, startY + 10);
-                    fillPanelAdd(with,lablerHeight,info,panel);
+                    fillPanelAdd(width,lablerHeight,info,panel);
                     panel.Name = "panel" + index;
 
                     index++;
                     if (index < infos.Count)
                     {
                         //right
-                        panel0 = new MetroPanel();
+                        panelRight = new MetroPanel();
                         info = infos.ElementAt(index);
                         // Both panels in a row take the taller height so the pair lines up.
                         height = Math.Max(height, lablerHeight * (info.adDatas.Count + 2));
                         // The right column sits one panel width plus a 10-pixel gap to the right
                         // of the left column.
-                        panel0.Location = new Point(startX + 10 + (with + 10), startY + 10);
-                        panel0.Name = "panel" + index;
-                        fillPanelAdd(with, lablerHeight, info, panel0);
+                        panelRight.Location = new Point(startX + 10 + (width + 10), startY + 10);
+                        panelRight.Name = "panel" + index;
+                        fillPanelAdd(width, lablerHeight, info, panelRight);
                         index++;
                     }
                     //单行高度
-                    if (panel0 != null)
+                    if (panelRight != null)
                     {
                         // The extra 10 pixels are added only when a row has two panels.
                         height = height + 10;
-                        panel.Size = new Size(with, height);
-                        panel0.Size = new Size(with, height);
+                        panel.Size = new Size(width, height);
+                        panelRight.Size = new Size(width, height);
                         Controls.Add(panel);
-                        Controls.Add(panel0);
+                        Controls.Add(panelRight);
                         // The next row starts 10 pixels below this one. A lone last panel ends the
                         // loop, so startY need not advance.
                         startY = startY + height + 10;
@@ -153,20 +153,20 @@ namespace Obrimex
                     }
                     else
                     {
-                        panel.Size = new Size(with, height);
+                        panel.Size = new Size(width, height);
                         Controls.Add(panel);
                     }
                 }
             }
         }
 
-        private void fillPanelAdd(int with,int lablerHeight,AdInfo info,MetroPanel panel)
+        private void fillPanelAdd(int width,int lablerHeight,AdInfo info,MetroPanel panel)
         {
             Font fontAdinfo = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
             panel.BorderStyle = BorderStyle.FixedSingle;
             MetroLabel labelName = new MetroLabel();
             labelName.Location = new Point(60, 0);
-            labelName.Size = new Size(with - 120, lablerHeight * 2);
+            labelName.Size = new Size(width - 120, lablerHeight * 2);
             labelName.Text = info.name;
             labelName.ForeColor = Color.Green;
 
@@ -180,7 +180,7 @@ namespace Obrimex
             buttonDelete.BackgroundImageLayout = ImageLayout.Stretch;
             buttonDelete.FlatAppearance.BorderSize = 0;
             buttonDelete.FlatStyle = FlatStyle.Flat;
-            buttonDelete.Location = new Point(with - 60, lablerHeight / 2);
+            buttonDelete.Location = new Point(width - 60, lablerHeight / 2);
             buttonDelete.Size = new Size(55, lablerHeight);
             buttonDelete.Text = LanguageHelper.getStr("template.delete", typeof(Form1));
             buttonDelete.Click += new EventHandler(DeleteTile_Click);
@@ -209,14 +209,14 @@ namespace Obrimex
                 // The pre-increment puts the first entry at 2 * lablerHeight, below the title. The
                 // icons reuse the incremented value so they sit on the same line.
                 labelTips.Location = new Point(0, ++subIndex * lablerHeight);
-                labelTips.Size = new Size(with-60, lablerHeight);
+                labelTips.Size = new Size(width-60, lablerHeight);
                 labelTips.Font = fontAdinfo;
                 Image img = Properties.Resources.icon_clock;
                 PictureBox pb = new PictureBox();
                 pb.Image = img;
 
                 //设置控件位置，注意是相对于父容器的左上角计算的
-                pb.Location = new Point(with - 40, subIndex * lablerHeight);
+                pb.Location = new Point(width - 40, subIndex * lablerHeight);
                 //设置控件大小
                 pb.Size = new Size(20, lablerHeight);
                
@@ -225,7 +225,7 @@ namespace Obrimex
                 pb0.Image = img0;
 
                 //设置控件位置，注意是相对于父容器的左上角计算的
-                pb0.Location = new Point(with - 20, subIndex * lablerHeight);
+                pb0.Location = new Point(width - 20, subIndex * lablerHeight);
                 //设置控件大小
                 pb0.Size = new Size(20, lablerHeight);
 
