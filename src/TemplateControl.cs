@@ -50,7 +50,6 @@ namespace Obrimex
             Program.topChar = info.topChar;
 
             ((Form1)ParentForm).showTemplate(info.isTopChar,info.isOrder);
-            return;
         }
 
         /// <summary>
@@ -199,7 +198,7 @@ namespace Obrimex
             int subIndex = 1;
             // With 10 or more entries, numbers are zero-padded to two digits so they line up.
             // Example: "01" through "12".
-            bool isOverTen= info.adDatas.Count >= 10 ? true : false;
+            bool isOverTen= info.adDatas.Count >= 10;
             foreach (AdData item in info.adDatas)
             {
                 MetroLabel labelTips = new MetroLabel();
@@ -211,18 +210,16 @@ namespace Obrimex
                 labelTips.Location = new Point(0, ++subIndex * lablerHeight);
                 labelTips.Size = new Size(width-60, lablerHeight);
                 labelTips.Font = fontAdinfo;
-                Image img = Properties.Resources.icon_clock;
                 PictureBox pb = new PictureBox();
-                pb.Image = img;
+                pb.Image = Properties.Resources.icon_clock;
 
                 //设置控件位置，注意是相对于父容器的左上角计算的
                 pb.Location = new Point(width - 40, subIndex * lablerHeight);
                 //设置控件大小
                 pb.Size = new Size(20, lablerHeight);
                
-                Image img0 = Properties.Resources.WIFI__2_;
                 PictureBox pb0 = new PictureBox();
-                pb0.Image = img0;
+                pb0.Image = Properties.Resources.WIFI__2_;
 
                 //设置控件位置，注意是相对于父容器的左上角计算的
                 pb0.Location = new Point(width - 20, subIndex * lablerHeight);
@@ -241,10 +238,10 @@ namespace Obrimex
             }
         }
 
-        private void DeleteTile_Click(System.Object sender, EventArgs e)
+        private void DeleteTile_Click(object sender, EventArgs e)
         {
             DialogResult dr = MessageBox.Show(LanguageHelper.getStr("deleteConfirm.Msg", typeof(Form1)), LanguageHelper.getStr("prompt.Msg", typeof(Form1)), MessageBoxButtons.YesNo);
-            if (dr == System.Windows.Forms.DialogResult.Yes)
+            if (dr == DialogResult.Yes)
             {
                 string id = ((Button)sender).Name;
 

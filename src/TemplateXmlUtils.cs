@@ -8,7 +8,7 @@ namespace Obrimex
 {
     class TemplateXmlUtils
     {
-        public static string PATH = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + Path.DirectorySeparatorChar + "ObriMex";
+        public static string PATH = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + Path.DirectorySeparatorChar + "ObriMex";
         public static string basePath = PATH + Path.DirectorySeparatorChar + "template.xml";
 
         /// <summary>
@@ -19,9 +19,8 @@ namespace Obrimex
         {
             //新しいxmlドキュメントを作成。
             XDocument doc = new XDocument();
-            XDeclaration dec = new XDeclaration("1.0", "utf-8", "yes");
 
-            doc.Declaration = dec; //XML宣言
+            doc.Declaration = new XDeclaration("1.0", "utf-8", "yes"); //XML宣言
 
             // ルート要素作成
             XElement rootAdNode = new XElement("adRoot");
